@@ -1,0 +1,7 @@
+namespace AlreNix
+{
+    public enum Estado
+    {
+        Repartiendo
+    }
+}

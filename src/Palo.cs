@@ -1,0 +1,10 @@
+namespace AlreNix
+{
+    public enum Palo
+    {
+        Oros,
+        Copas,
+        Espadas,
+        Bastos
+    }
+}
