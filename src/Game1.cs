@@ -563,7 +563,6 @@ namespace AlreNix
                         {
                             for (var k = 0; k < Jugadores[i].CartasGanadas.Count; k++)
                             {
-                                Jugadores[i].CartasGanadas[k].Active = true;
                                 Jugadores[i].CartasGanadas[k].Draw(spriteBatch);
                             }
                         }

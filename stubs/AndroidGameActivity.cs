@@ -120,7 +120,13 @@ namespace Microsoft.Xna.Framework
             {
                 started = true;
                 if (FastFrames)
+                {
                     Game.IsFixedTimeStep = false;
+                    Game.InactiveSleepTime = TimeSpan.Zero;
+                    var graphics = (GraphicsDeviceManager)Game.Services.GetService(typeof(IGraphicsDeviceManager));
+                    graphics.SynchronizeWithVerticalRetrace = false;
+                    graphics.ApplyChanges();
+                }
                 AttachBackKey();
                 activity.Started();
             }
