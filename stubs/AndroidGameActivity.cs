@@ -13,8 +13,9 @@ using Microsoft.Xna.Framework.Input.Touch;
 
 namespace Microsoft.Xna.Framework
 {
-    public class AndroidGameActivity : Context
+    public unsafe class AndroidGameActivity : Context
     {
+        static readonly List<Game> EndedGames = new List<Game>();
         public Android.Content.Res.Resources Resources { get; } = new Android.Content.Res.Resources();
         public View ContentView { get; private set; }
         /// <summary>Every screen started, in order, with its request code.</summary>
@@ -27,11 +28,22 @@ namespace Microsoft.Xna.Framework
 
         /// <summary>
         /// Android's part: OnCreate, which runs the game until its window closes; OnStart once its first frame runs;
-        /// then OnStop and OnDestroy.
+        /// then, with the game's window gone, OnStop and OnDestroy.
         /// </summary>
         public void Launch()
         {
-            OnCreate(null);
+            try
+            {
+                OnCreate(null);
+            }
+            finally
+            {
+                // Once SDL has shut down, no window can be opened again in this process (Mesa's GLX crashes), and an
+                // ended game's finalizer would shut it down: so the game is kept, its window hidden, for the next game
+                // launched in the same process, as tests do.
+                EndedGames.Add(AndroidGame.Game);
+                ((delegate* unmanaged[Cdecl]<IntPtr, void>)AndroidGame.SdlFunction("SDL_HideWindow"))(AndroidGame.Game.Window.Handle);
+            }
             OnStop();
             OnDestroy();
         }
@@ -86,8 +98,8 @@ namespace Microsoft.Xna.Framework
         static bool backPressed;
 
         readonly AndroidGameActivity activity;
+        static IntPtr backKey;
         bool started, mouseDown, escapeDown;
-        IntPtr backKey;
 
         public AndroidHost(Game game, AndroidGameActivity activity) : base(game) { this.activity = activity; }
 
@@ -144,15 +156,18 @@ namespace Microsoft.Xna.Framework
                 Steps.Dequeue();
         }
 
-        // A virtual SDL game controller whose button 4 is Back, which MonoGame's GamePad opens as it opens any pad.
-        void AttachBackKey()
+        // A virtual SDL game controller whose button 4 is Back, which MonoGame's GamePad opens as it opens any pad; one
+        // for the process, as SDL stays up for it.
+        static void AttachBackKey()
         {
+            if (backKey != IntPtr.Zero)
+                return;
             var attach = (delegate* unmanaged[Cdecl]<int, int, int, int, int>)AndroidGame.SdlFunction("SDL_JoystickAttachVirtual");
             var open = (delegate* unmanaged[Cdecl]<int, IntPtr>)AndroidGame.SdlFunction("SDL_JoystickOpen");
             backKey = open(attach(1 /* SDL_JOYSTICK_TYPE_GAMECONTROLLER */, 6, 15, 0));
         }
 
-        void SetBackKey(bool down)
+        static void SetBackKey(bool down)
         {
             var set = (delegate* unmanaged[Cdecl]<IntPtr, int, byte, int>)AndroidGame.SdlFunction("SDL_JoystickSetVirtualButton");
             set(backKey, 4, (byte)(down ? 1 : 0));

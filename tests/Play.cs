@@ -31,14 +31,14 @@ namespace Tests
 
         public static Func<Game1, bool> Back() => game => { AndroidHost.PressBack(); return true; };
 
-        /// <summary>Waits until the condition holds, failing after 60 seconds.</summary>
-        public static Func<Game1, bool> Until(Func<Game1, bool> condition)
+        /// <summary>Waits until the condition holds, failing after the given seconds.</summary>
+        public static Func<Game1, bool> Until(Func<Game1, bool> condition, int seconds = 30)
         {
             DateTime? start = null;
             return game =>
             {
                 start ??= DateTime.Now;
-                if (DateTime.Now - start > TimeSpan.FromSeconds(60))
+                if (DateTime.Now - start > TimeSpan.FromSeconds(seconds))
                     throw new TimeoutException("The game never reached the awaited state");
                 return condition(game);
             };
@@ -49,6 +49,53 @@ namespace Tests
 
         /// <summary>Runs an assertion inside the running game.</summary>
         public static Func<Game1, bool> Check(Action<Game1> check) => game => { check(game); return true; };
+
+        /// <summary>The steps as one, in order.</summary>
+        public static Func<Game1, bool> Seq(params Func<Game1, bool>[] steps)
+        {
+            int next = 0;
+            return game => (next < steps.Length && steps[next](game) ? ++next : next) == steps.Length;
+        }
+
+        /// <summary>From the menu to a new game's draw for who plays first.</summary>
+        public static Func<Game1, bool> NewGame(int players) =>
+            Seq(Tap(240, 505), Frames(2), Tap(80 + (players - 2) * 160, 350), Frames(2));
+
+        /// <summary>Draws for who plays first by tapping the first face-down card, then continues to the dealt hands.</summary>
+        public static Func<Game1, bool> Deal(Action<Game1> beforeDeal = null) =>
+            Seq(game => { var carta = Get<Carta>(game, "CartaMasAlta1"); AndroidHost.Tap(carta.Position.X, carta.Position.Y); return true; },
+                Until(game => Get<bool>(game, "ShowCartaMasAltaMano")),
+                game => { beforeDeal?.Invoke(game); return true; },
+                Tap(240, 625),
+                Until(game => !Get<bool>(game, "updateRepartir") && Get<Carta>(game, "CartaPinta").Visible));
+
+        /// <summary>
+        /// Plays as a player does until the results table: takes a card when asked to draw, and at its turn plays the
+        /// card that the choice picks from the hand, given the trump card (by default the first).
+        /// </summary>
+        public static Func<Game1, bool> PlayToResults(Func<List<Carta>, Carta, Carta> choose = null)
+        {
+            int pause = 0;
+            return Until(game =>
+            {
+                var jugadores = Get<List<Jugador>>(game, "Jugadores");
+                var baraja = Get<List<Carta>>(game, "Baraja");
+                var pinta = Get<Carta>(game, "CartaPinta");
+                if (baraja.Count == 0 && Get<List<Carta>>(game, "CartasEnJuego").Count == 0 && jugadores.Any(o => o.Cartas.Count == 0))
+                    return true;
+                if (--pause > 0)
+                    return false;
+                pause = 3;
+                Carta carta = null;
+                if (Get<bool>(game, "AvisoRoba"))
+                    carta = baraja.Count == 0 ? pinta : baraja.Last();
+                else if (Get<bool>(game, "AvisoJuega") && jugadores[0].Cartas.Count > 0)
+                    carta = choose?.Invoke(jugadores[0].Cartas, pinta) ?? jugadores[0].Cartas[0];
+                if (carta != null)
+                    AndroidHost.Tap(carta.Position.X, carta.Position.Y);
+                return false;
+            }, 240);
+        }
 
         public static T Get<T>(object target, string field) =>
             (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
 using AlreNix;
 using Microsoft.Xna.Framework;
 using Xunit;
@@ -11,10 +14,22 @@ namespace Tests
         static Carta Card(Palo palo, int numero, int valor, Jugador jugador) =>
             new Carta { Palo = palo, Numero = numero, Valor = valor, Jugador = jugador };
 
+        /// <summary>A game with no window, for its rules alone.</summary>
+        static Game1 Table(Carta pinta, List<Carta> enJuego)
+        {
+            var game = (Game1)RuntimeHelpers.GetUninitializedObject(typeof(Game1));
+            GC.SuppressFinalize(game);
+            Set(game, "CartaPinta", pinta);
+            Set(game, "CartasEnJuego", enJuego);
+            Set(game, "CartaDeInicio", enJuego.FirstOrDefault());
+            Set(game, "Manos", new List<Mano>());
+            Set(game, "manoTextureAnimation", typeof(Game1).Assembly.CreateInstance("AlreNix.Animation"));
+            return game;
+        }
+
         /// <summary>Plays one trick through SeleccionarGanadorMano with Oros as trumps; answers the winner.</summary>
         static Jugador Trick(params (Palo palo, int numero, int valor)[] cards)
         {
-            using var game = new Game1();
             var jugadores = new List<Jugador>();
             var enJuego = new List<Carta>();
             foreach (var (palo, numero, valor) in cards)
@@ -23,12 +38,8 @@ namespace Tests
                 jugadores.Add(jugador);
                 enJuego.Add(Card(palo, numero, valor, jugador));
             }
+            var game = Table(Card(Palo.Oros, 4, 0, new Jugador()), enJuego);
             Set(game, "Jugadores", jugadores);
-            Set(game, "CartasEnJuego", enJuego);
-            Set(game, "CartaPinta", Card(Palo.Oros, 4, 0, new Jugador()));
-            Set(game, "CartaDeInicio", enJuego[0]);
-            Set(game, "boolSeleccionarGanadorMano", false);
-            Set(game, "manoTextureAnimation", typeof(Game1).Assembly.CreateInstance("AlreNix.Animation"));
             game.SeleccionarGanadorMano(new GameTime());
             var winner = jugadores.Find(j => j.CartasGanadas.Count > 0);
             Assert.True(winner.EsMano);
