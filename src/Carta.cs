@@ -408,9 +408,9 @@ namespace AlreNix
 
         /// <summary>
         /// Decides the winner only against CartaJugandoMayorValor. When that card is of the
-        /// CartaPinta suit, only a higher card of that suit wins. Otherwise only a higher card of
-        /// its own suit wins, so a CartaPinta card played here returns false. Equal ValorCompara
-        /// always loses, because the comparison is strict.
+        /// CartaPinta suit, only a higher card of that suit wins. Otherwise a higher card of its
+        /// own suit wins, and so does any CartaPinta card. Equal ValorCompara always loses,
+        /// because the comparison is strict.
         /// </summary>
         public bool CartaGana(Carta CartaPinta, Carta CartaJugandoMayorValor)
         {
@@ -452,8 +452,8 @@ namespace AlreNix
                 }
                 else
                 {
-                    //Pierde
-                    return false;
+                    //Gana si es pinta
+                    return Palo == CartaPinta.Palo;
                 }
             }
         }

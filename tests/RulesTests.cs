@@ -66,5 +66,24 @@ namespace Tests
             Assert.Equal(2, winner.NumJugador);
             Assert.Equal(5, winner.Puntos);
         }
+
+        [Fact]
+        public void RobotWithoutTheSuitLedTrumpsAnAs()
+        {
+            var tu = new Jugador { NumJugador = 1, Cartas = new List<Carta>() };
+            var robot = new Jugador { NumJugador = 2, Cartas = new List<Carta>() };
+            robot.Cartas.AddRange(new[] { Card(Palo.Espadas, 4, 0, robot), Card(Palo.Oros, 4, 0, robot), Card(Palo.Bastos, 5, 0, robot) });
+            foreach (var carta in robot.Cartas)
+                carta.ValorCompara = carta.Numero - 2;
+            var game = Table(Card(Palo.Oros, 6, 0, new Jugador()), new List<Carta> { Card(Palo.Copas, 1, 11, tu) });
+            Get<List<Carta>>(game, "CartasEnJuego")[0].ValorCompara = 10;
+            Set(game, "Jugadores", new List<Jugador> { tu, robot });
+
+            var elegida = game.SeleccionarMejorCarta(robot);
+            Assert.Equal((Palo.Oros, 4), (elegida.Palo, elegida.Numero));
+            Get<List<Carta>>(game, "CartasEnJuego").Add(elegida);
+            game.SeleccionarGanadorMano(new GameTime());
+            Assert.Equal(11, robot.Puntos);
+        }
     }
 }
