@@ -61,13 +61,26 @@ namespace Tests
         public static Func<Game1, bool> NewGame(int players) =>
             Seq(Tap(240, 505), Frames(2), Tap(80 + (players - 2) * 160, 350), Frames(2));
 
-        /// <summary>Draws for who plays first by tapping the first face-down card, then continues to the dealt hands.</summary>
-        public static Func<Game1, bool> Deal(Action<Game1> beforeDeal = null) =>
+        /// <summary>
+        /// Draws for who plays first by tapping the first face-down card, then continues to the dealt hands; the checks
+        /// run before the deal, and once it ends (before a robot leads).
+        /// </summary>
+        public static Func<Game1, bool> Deal(Action<Game1> beforeDeal = null, Action<Game1> dealt = null) =>
             Seq(game => { var carta = Get<Carta>(game, "CartaMasAlta1"); AndroidHost.Tap(carta.Position.X, carta.Position.Y); return true; },
                 Until(game => Get<bool>(game, "ShowCartaMasAltaMano")),
-                game => { beforeDeal?.Invoke(game); return true; },
+                Check(game => beforeDeal?.Invoke(game)),
                 Tap(240, 625),
-                Until(game => !Get<bool>(game, "updateRepartir") && Get<Carta>(game, "CartaPinta").Visible));
+                Dealt(dealt));
+
+        /// <summary>Waits until every hand is full and the deal has ended, then checks it in that frame.</summary>
+        public static Func<Game1, bool> Dealt(Action<Game1> check = null) =>
+            Until(game => !Get<bool>(game, "updateRepartir") && Get<Carta>(game, "CartaPinta").Visible && Checked(game, check));
+
+        static bool Checked(Game1 game, Action<Game1> check)
+        {
+            check?.Invoke(game);
+            return true;
+        }
 
         /// <summary>
         /// Plays as a player does until the results table: takes a card when asked to draw, and at its turn plays the
