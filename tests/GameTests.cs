@@ -11,22 +11,6 @@ namespace Tests
 {
     public class GameTests
     {
-        static List<Jugador> Jugadores(Game1 game) => Get<List<Jugador>>(game, "Jugadores");
-        static List<Carta> Baraja(Game1 game) => Get<List<Carta>>(game, "Baraja");
-        static Carta Pinta(Game1 game) => Get<Carta>(game, "CartaPinta");
-
-        static Func<Game1, bool> TapCard(Func<Game1, Carta> carta, float dx = 0, float dy = 0) =>
-            game => { var c = carta(game); AndroidHost.Tap(c.Position.X + dx, c.Position.Y + dy); return true; };
-
-        /// <summary>Puts these cards, in this order, on top of the deck.</summary>
-        static void Stack(Game1 game, params (Palo palo, int numero)[] top)
-        {
-            var baraja = Baraja(game);
-            var cartas = top.Select(t => baraja.Single(c => c.Palo == t.palo && c.Numero == t.numero)).ToList();
-            baraja.RemoveAll(cartas.Contains);
-            baraja.InsertRange(0, cartas);
-        }
-
         [Fact]
         public void NewGameBuildsTheDeckForTheNumberOfPlayers()
         {

@@ -29,6 +29,9 @@ namespace Tests
 
         public static Func<Game1, bool> Tap(float x, float y) => game => { AndroidHost.Tap(x, y); return true; };
 
+        public static Func<Game1, bool> TapCard(Func<Game1, Carta> carta, float dx = 0, float dy = 0) =>
+            game => { var c = carta(game); AndroidHost.Tap(c.Position.X + dx, c.Position.Y + dy); return true; };
+
         public static Func<Game1, bool> Back() => game => { AndroidHost.PressBack(); return true; };
 
         /// <summary>Waits until the condition holds, failing after the given seconds.</summary>
@@ -108,6 +111,19 @@ namespace Tests
                     AndroidHost.Tap(carta.Position.X, carta.Position.Y);
                 return false;
             }, 240);
+        }
+
+        public static List<Jugador> Jugadores(Game1 game) => Get<List<Jugador>>(game, "Jugadores");
+        public static List<Carta> Baraja(Game1 game) => Get<List<Carta>>(game, "Baraja");
+        public static Carta Pinta(Game1 game) => Get<Carta>(game, "CartaPinta");
+
+        /// <summary>Puts these cards, in this order, on top of the deck.</summary>
+        public static void Stack(Game1 game, params (Palo palo, int numero)[] top)
+        {
+            var baraja = Baraja(game);
+            var cartas = top.Select(t => baraja.Single(c => c.Palo == t.palo && c.Numero == t.numero)).ToList();
+            baraja.RemoveAll(cartas.Contains);
+            baraja.InsertRange(0, cartas);
         }
 
         public static T Get<T>(object target, string field) =>
