@@ -121,10 +121,11 @@ namespace Microsoft.Xna.Framework
         /// <summary>The phone's full screen is a window of its size here (under Xvfb, the whole screen).</summary>
         public override void Initialize()
         {
-            var graphics = (GraphicsDeviceManager)Game.Services.GetService(typeof(IGraphicsDeviceManager));
-            graphics.IsFullScreen = false;
-            graphics.ApplyChanges();
+            Graphics.IsFullScreen = false;
+            Graphics.ApplyChanges();
         }
+
+        GraphicsDeviceManager Graphics => (GraphicsDeviceManager)Game.Services.GetService(typeof(IGraphicsDeviceManager));
 
         public override void Update(GameTime gameTime)
         {
@@ -135,9 +136,8 @@ namespace Microsoft.Xna.Framework
                 {
                     Game.IsFixedTimeStep = false;
                     Game.InactiveSleepTime = TimeSpan.Zero;
-                    var graphics = (GraphicsDeviceManager)Game.Services.GetService(typeof(IGraphicsDeviceManager));
-                    graphics.SynchronizeWithVerticalRetrace = false;
-                    graphics.ApplyChanges();
+                    Graphics.SynchronizeWithVerticalRetrace = false;
+                    Graphics.ApplyChanges();
                 }
                 AttachBackKey();
                 activity.Started();
