@@ -99,6 +99,7 @@ namespace Microsoft.Xna.Framework
 
         readonly AndroidGameActivity activity;
         static IntPtr backKey;
+        static delegate* unmanaged[Cdecl]<IntPtr, int, byte, int> setButton;
         bool started, mouseDown, escapeDown;
 
         public AndroidHost(Game game, AndroidGameActivity activity) : base(game) { this.activity = activity; }
@@ -165,12 +166,9 @@ namespace Microsoft.Xna.Framework
             var attach = (delegate* unmanaged[Cdecl]<int, int, int, int, int>)AndroidGame.SdlFunction("SDL_JoystickAttachVirtual");
             var open = (delegate* unmanaged[Cdecl]<int, IntPtr>)AndroidGame.SdlFunction("SDL_JoystickOpen");
             backKey = open(attach(1 /* SDL_JOYSTICK_TYPE_GAMECONTROLLER */, 6, 15, 0));
+            setButton = (delegate* unmanaged[Cdecl]<IntPtr, int, byte, int>)AndroidGame.SdlFunction("SDL_JoystickSetVirtualButton");
         }
 
-        static void SetBackKey(bool down)
-        {
-            var set = (delegate* unmanaged[Cdecl]<IntPtr, int, byte, int>)AndroidGame.SdlFunction("SDL_JoystickSetVirtualButton");
-            set(backKey, 4, (byte)(down ? 1 : 0));
-        }
+        static void SetBackKey(bool down) => setButton(backKey, 4, (byte)(down ? 1 : 0));
     }
 }
