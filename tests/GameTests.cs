@@ -115,7 +115,7 @@ namespace Tests
             Play.Run(NewGame(players), Deal(), PlayToResults(), Frames(2),
                 Check(game => Assert.Equal(120, Jugadores(game).Sum(j => j.Puntos))),
                 Tap(240, 575), Frames(2),
-                Check(game => Assert.True(Get<bool>(game, "menuprincipal") && Get<bool>(game, "InMenu"))));
+                Check(game => Assert.True(InMenu(game))));
         }
 
         [Fact]
@@ -130,7 +130,7 @@ namespace Tests
                     Assert.False(game.PAUSE || Get<bool>(game, "menuprincipal"));
                 }),
                 game => { AlertDialog.Answers.Enqueue(true); return true; }, Tap(70, 185), Frames(2),
-                Check(game => Assert.True(Get<bool>(game, "menuprincipal") && Get<bool>(game, "InMenu"))));
+                Check(game => Assert.True(InMenu(game))));
         }
     }
 }

@@ -12,8 +12,6 @@ namespace Tests
 {
     public class MenuTests
     {
-        static bool InMenu(Game1 game) => Get<bool>(game, "menuprincipal") && Get<bool>(game, "InMenu");
-
         [Fact]
         public void StartShowsTheMainMenuWithItsTexts()
         {

@@ -69,7 +69,7 @@ namespace Tests
         /// run before the deal, and once it ends (before a robot leads).
         /// </summary>
         public static Func<Game1, bool> Deal(Action<Game1> beforeDeal = null, Action<Game1> dealt = null) =>
-            Seq(game => { var carta = Get<Carta>(game, "CartaMasAlta1"); AndroidHost.Tap(carta.Position.X, carta.Position.Y); return true; },
+            Seq(TapCard(game => Get<Carta>(game, "CartaMasAlta1")),
                 Until(game => Get<bool>(game, "ShowCartaMasAltaMano")),
                 Check(game => beforeDeal?.Invoke(game)),
                 Tap(240, 625),
@@ -77,7 +77,7 @@ namespace Tests
 
         /// <summary>Waits until every hand is full and the deal has ended, then checks it in that frame.</summary>
         public static Func<Game1, bool> Dealt(Action<Game1> check = null) =>
-            Until(game => !Get<bool>(game, "updateRepartir") && Get<Carta>(game, "CartaPinta").Visible && Checked(game, check));
+            Until(game => !Get<bool>(game, "updateRepartir") && Pinta(game).Visible && Checked(game, check));
 
         static bool Checked(Game1 game, Action<Game1> check)
         {
@@ -94,9 +94,9 @@ namespace Tests
             int pause = 0;
             return Until(game =>
             {
-                var jugadores = Get<List<Jugador>>(game, "Jugadores");
-                var baraja = Get<List<Carta>>(game, "Baraja");
-                var pinta = Get<Carta>(game, "CartaPinta");
+                var jugadores = Jugadores(game);
+                var baraja = Baraja(game);
+                var pinta = Pinta(game);
                 if (baraja.Count == 0 && Get<List<Carta>>(game, "CartasEnJuego").Count == 0 && jugadores.Any(o => o.Cartas.Count == 0))
                     return true;
                 if (--pause > 0)
@@ -112,6 +112,9 @@ namespace Tests
                 return false;
             }, 240);
         }
+
+        /// <summary>The main menu is showing.</summary>
+        public static bool InMenu(Game1 game) => Get<bool>(game, "menuprincipal") && Get<bool>(game, "InMenu");
 
         public static List<Jugador> Jugadores(Game1 game) => Get<List<Jugador>>(game, "Jugadores");
         public static List<Carta> Baraja(Game1 game) => Get<List<Carta>>(game, "Baraja");
