@@ -181,9 +181,11 @@ namespace AlreNix
         //Si falla la conexion -> resuelve
         public void OnConnectionFailed(ConnectionResult result)
         {
-            // The failure is stored after resolution starts, so the next LoginToGoogle call
-            // resolves this result instead of connecting again.
-            ResolveLogin(result);
+            // Only the first failure starts resolution at once; a later one (such as the reconnect
+            // after the player cancelled it) is only stored, and the next LoginToGoogle call
+            // resolves it instead of connecting again.
+            if (mConnectionResult == null)
+                ResolveLogin(result);
             mConnectionResult = result;
         }
         //A.4 Autologin en la aplicación
@@ -219,6 +221,9 @@ namespace AlreNix
         }
         protected override void OnStop()
         {
+            // OnStart connects again.
+            if (mGooglePlayClient.IsConnected)
+                mGooglePlayClient.Disconnect();
             base.OnStop();
         }
         /// <summary>
@@ -274,38 +279,37 @@ namespace AlreNix
             // string resources, not from constants.
             var resources = Microsoft.Xna.Framework.Game.Activity.Resources;
 
-            // The ranges do not overlap, so each call unlocks at most one milestone, the one whose
-            // range holds the total. A total that jumps from 8 to 25 unlocks only the third and
-            // never the second.
-            if (TotalScore >= 5 & TotalScore < 10)
+            // Each call unlocks every milestone the total has reached, so a total that jumps from
+            // 8 to 25 unlocks the second along with the third.
+            if (TotalScore >= 5)
             {
                 UnlockAchievement(resources.GetString(Resource.String.Archivement1));
             }
-            if (TotalScore >= 10 & TotalScore < 20)
+            if (TotalScore >= 10)
             {
                 UnlockAchievement(resources.GetString(Resource.String.Archivement2));
             }
-            if (TotalScore >= 20 & TotalScore < 30)
+            if (TotalScore >= 20)
             {
                 UnlockAchievement(resources.GetString(Resource.String.Archivement3));
             }
-            if (TotalScore >= 30 & TotalScore < 40)
+            if (TotalScore >= 30)
             {
                 UnlockAchievement(resources.GetString(Resource.String.Archivement4));
             }
-            if (TotalScore >= 40 & TotalScore < 50)
+            if (TotalScore >= 40)
             {
                 UnlockAchievement(resources.GetString(Resource.String.Archivement5));
             }
-            if (TotalScore >= 50 & TotalScore < 100)
+            if (TotalScore >= 50)
             {
                 UnlockAchievement(resources.GetString(Resource.String.Archivement6));
             }
-            if (TotalScore >= 100 & TotalScore < 150)
+            if (TotalScore >= 100)
             {
                 UnlockAchievement(resources.GetString(Resource.String.Archivement7));
             }
-            if (TotalScore >= 150 & TotalScore < 200)
+            if (TotalScore >= 150)
             {
                 UnlockAchievement(resources.GetString(Resource.String.Archivement8));
             }

@@ -32,10 +32,16 @@ namespace Tests
                 Running.OnConnectionFailed(failure);
                 Assert.Equal(("Sign in", 9000), Screens(Running).Single());
                 Assert.False(client.IsConnected);
+                // Back from a cancelled sign-in, the reconnect fails again: that failure is kept, not resolved at once.
+                Running.OnConnectionFailed(new ConnectionResult(new Intent("Sign in again")));
+                Assert.Single(Screens(Running));
+                Running.LoginToGoogle();
+                Assert.Equal(("Sign in again", 9000), Screens(Running).Last());
+                Assert.False(client.IsConnected);
                 // The stored failure's resolution was sent once and can't be sent again: a plain connect instead.
                 Running.LoginToGoogle();
                 Assert.True(client.IsConnected);
-                Assert.Single(Screens(Running));
+                Assert.Equal(2, Screens(Running).Length);
             }));
             Assert.False(activity.pGooglePlayClient.IsConnected);
         }
@@ -74,15 +80,17 @@ namespace Tests
         }
 
         [Fact]
-        public void EachTotalUnlocksTheMilestoneOfItsRange()
+        public void EachTotalUnlocksTheMilestonesItReached()
         {
             Play.Run(Check(game =>
             {
-                foreach (var (total, milestone) in new[] { (4L, null), (49L, "40"), (50L, "50"), (199L, "150"), (200L, "200") })
+                var milestones = new[] { 5, 10, 20, 30, 40, 50, 100, 150, 200 };
+                // A total unlocks every milestone it has reached, those of ranges it skipped too, and none beyond.
+                foreach (var total in new[] { 4L, 25L, 49L, 50L, 199L, 200L })
                 {
                     var before = Unlocked();
                     Running.UpdateArchivements(total);
-                    Assert.Equal(milestone == null ? new string[0] : new[] { $"ACHIEVEMENT_ID_{milestone}_WINS" }, Unlocked().Except(before));
+                    Assert.Equal(milestones.Where(m => m <= total).Select(m => $"ACHIEVEMENT_ID_{m}_WINS").Except(before), Unlocked().Except(before));
                 }
             }));
         }
