@@ -918,7 +918,8 @@ namespace AlreNix
                         }
                         if (CartasMasAltas[2].Jugador.NumJugador == 0)
                         {
-                            CartasMasAltas[2].Jugador = Jugadores[1];
+                            // El jugador que aun no tiene carta (el tocado no siempre es el primero)
+                            CartasMasAltas[2].Jugador = Jugadores.First(j => CartasMasAltas.All(c => c.Jugador != j));
 
                         }
                     }
@@ -939,7 +940,8 @@ namespace AlreNix
                         }
                         if (CartasMasAltas[3].Jugador.NumJugador == 0)
                         {
-                            CartasMasAltas[3].Jugador = Jugadores[1];
+                            // El jugador que aun no tiene carta (el tocado no siempre es el primero)
+                            CartasMasAltas[3].Jugador = Jugadores.First(j => CartasMasAltas.All(c => c.Jugador != j));
 
                         }
 
@@ -1904,7 +1906,7 @@ namespace AlreNix
                             InMenu = true;
                             InReglas = false;
                             InOpciones = false;
-                            InNumeroJugadores = true;
+                            InNumeroJugadores = false;
                             
                             menuprincipal = true;
                             HaSeleccionadoCartaDeMano = false;

@@ -28,19 +28,23 @@ namespace Tests
                 }));
         }
 
-        [Fact]
-        public void TheHighestDrawnCardPlaysFirst()
+        [Theory]
+        [InlineData(4, "CartaMasAlta1")]
+        [InlineData(3, "CartaMasAlta2")]
+        [InlineData(4, "CartaMasAlta3")]
+        public void TheHighestDrawnCardPlaysFirst(int players, string tapped)
         {
-            Play.Run(NewGame(4), Deal(game =>
+            Play.Run(NewGame(players), Deal(game =>
             {
                 var cartas = Get<List<Carta>>(game, "CartasMasAltas");
                 Assert.All(cartas, c => Assert.True(c.Visible));
-                Assert.Same(Jugadores(game)[0], Get<Carta>(game, "CartaMasAlta1").Jugador);
-                Assert.Equal(4, cartas.Select(c => c.Jugador).Distinct().Count());
+                Assert.Same(Jugadores(game)[0], Get<Carta>(game, tapped).Jugador);
+                // Each player, you and every robot, has one of the drawn cards, whichever card you tapped.
+                Assert.Equal(players, cartas.Select(c => c.Jugador).Distinct().Count());
                 var primera = Get<Carta>(game, "CartaMasAltaParaMano");
                 Assert.Equal(cartas.Max(c => c.Numero), primera.Numero);
                 Assert.Same(primera.Jugador, Assert.Single(Jugadores(game), j => j.EsMano));
-            }), Check(game => Assert.True(Get<bool>(game, "HayJugadorMano"))));
+            }, tapped: tapped), Check(game => Assert.True(Get<bool>(game, "HayJugadorMano"))));
         }
 
         [Fact]

@@ -65,11 +65,11 @@ namespace Tests
             Seq(Tap(240, 505), Frames(2), Tap(80 + (players - 2) * 160, 350), Frames(2));
 
         /// <summary>
-        /// Draws for who plays first by tapping the first face-down card, then continues to the dealt hands; the checks
-        /// run before the deal, and once it ends (before a robot leads).
+        /// Draws for who plays first by tapping a face-down card (by default the first), then continues to the dealt hands;
+        /// the checks run before the deal, and once it ends (before a robot leads).
         /// </summary>
-        public static Func<Game1, bool> Deal(Action<Game1> beforeDeal = null, Action<Game1> dealt = null) =>
-            Seq(TapCard(game => Get<Carta>(game, "CartaMasAlta1")),
+        public static Func<Game1, bool> Deal(Action<Game1> beforeDeal = null, Action<Game1> dealt = null, string tapped = "CartaMasAlta1") =>
+            Seq(TapCard(game => Get<Carta>(game, tapped)),
                 Until(game => Get<bool>(game, "ShowCartaMasAltaMano")),
                 Check(game => beforeDeal?.Invoke(game)),
                 Tap(240, 625),
