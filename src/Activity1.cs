@@ -81,14 +81,14 @@ namespace AlreNix
             // the failure listener is already passed to the builder above.
             pGooglePlayClient.IsConnectionFailedListenerRegistered(this);
 
-            var mainWindow = new Game1(); // INSERT 1 se guarda en un objeto para usarlo psteriormente
+            var mainWindow = new Game1(); // se guarda en un objeto para usarlo psteriormente
 
             // The game view must exist before createAds runs, because it is taken from the game's
             // services and reparented into the new layout.
-            createAds(((View)mainWindow.Services.GetService(typeof(View)))); // CUSTOM pasa la vista a este método para crear la jerarqaa de vistas
+            createAds(((View)mainWindow.Services.GetService(typeof(View)))); // pasa la vista a este método para crear la jerarqaa de vistas
 
             //se comienza la ejecución
-            mainWindow.Run(); // INSERT 2
+            mainWindow.Run();
 
         }
         /// <summary>
@@ -157,7 +157,7 @@ namespace AlreNix
             }
             base.OnDestroy();
         }
-        //A.3 Login en el servidor desde la aplicación
+        //Login en el servidor desde la aplicación
         #endregion
 
         #region ConnectionCallbacks
@@ -188,7 +188,7 @@ namespace AlreNix
                 ResolveLogin(result);
             mConnectionResult = result;
         }
-        //A.4 Autologin en la aplicación
+        //Autologin en la aplicación
         //Resuelve los errores de inicio de sesión
         private void ResolveLogin(ConnectionResult result)
         {
