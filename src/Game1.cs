@@ -111,7 +111,6 @@ namespace AlreNix
         public void SaveScore(long Score)
         {
             int jugadores = Jugadores.Count;
-            int tjugadores = numjugadores;
 
             string Id = "";
             if (jugadores == 2)
@@ -573,7 +572,6 @@ namespace AlreNix
                         for (var j = 0; j < Jugadores[i].Cartas.Count; j++)
                         {
 
-                            Carta = new Carta();
                             Carta = Jugadores[i].Cartas[j];
 
 
@@ -699,11 +697,9 @@ namespace AlreNix
 
                             if (cansavescore && YOUWIN)
                             {
-                                long l = 1;
-
                                 cansavescore = false;
                                 YOUWIN = false;
-                                SaveScore(l);
+                                SaveScore(1);
                             }
                         }
                     }
@@ -1144,13 +1140,9 @@ namespace AlreNix
 
             }
 
-            if (
-                (from o in Jugadores
-                 select o).Where(b => b.Cartas.Count < 3).Count() == 0)
+            if (Jugadores.Where(b => b.Cartas.Count < 3).Count() == 0)
             {
-                if ((from a in
-                         (from o in Jugadores
-                          select o)
+                if ((from a in Jugadores
                      where a.Cartas.Any(b => b.Repartiendo == true)
                      select a).Count() == 0)
                 {
@@ -1191,7 +1183,6 @@ namespace AlreNix
                 return;
             }
 
-            Carta = new Carta();
             if (Baraja.Count <= 0)
             {
                 for (var i = 0; i < Jugadores.Count; i++)
@@ -1312,7 +1303,7 @@ namespace AlreNix
 
             Carta.Jugador = Jugadores[jugador];
 
-            Carta.Visible = NumJugador == 1 ? true : false;
+            Carta.Visible = NumJugador == 1;
             if (Manos.Count == 0)
             {
                 Carta.PositionToJugador = position;
@@ -1443,7 +1434,6 @@ namespace AlreNix
                     {
                         if (Jugadores[1].Cartas.Count > 0)
                         {
-                            Carta = new Carta();
                             Carta = SeleccionarMejorCarta(Jugadores[1]);
 
                             Jugadores[1].PosUlitmaCarta = Carta.Position;
@@ -1473,7 +1463,6 @@ namespace AlreNix
                     {
                         if (Jugadores[1].Cartas.Count > 0)
                         {
-                            Carta = new Carta();
                             Carta = SeleccionarMejorCarta(Jugadores[1]);
                             Jugadores[1].PosUlitmaCarta = Carta.Position;
                             TirarCarta(Carta);
@@ -1494,7 +1483,6 @@ namespace AlreNix
                     {
                         if (Jugadores[2].Cartas.Count > 0)
                         {
-                            Carta = new Carta();
                             Carta = SeleccionarMejorCarta(Jugadores[2]);
 
                             Jugadores[2].PosUlitmaCarta = Carta.Position;
@@ -1522,7 +1510,6 @@ namespace AlreNix
 
                         if (Jugadores[1].Cartas.Count > 0)
                         {
-                            Carta = new Carta();
                             Carta = SeleccionarMejorCarta(Jugadores[1]);
                             Jugadores[1].PosUlitmaCarta = Carta.Position;
                             TirarCarta(Carta);
@@ -1542,7 +1529,6 @@ namespace AlreNix
                     {
                         if (Jugadores[2].Cartas.Count > 0)
                         {
-                            Carta = new Carta();
                             Carta = SeleccionarMejorCarta(Jugadores[2]);
                             Jugadores[2].PosUlitmaCarta = Carta.Position;
                             TirarCarta(Carta);
@@ -1562,7 +1548,6 @@ namespace AlreNix
                         if (Jugadores[3].Cartas.Count > 0)
                         {
 
-                            Carta = new Carta();
                             Carta = SeleccionarMejorCarta(Jugadores[3]);
 
                             Jugadores[3].PosUlitmaCarta = Carta.Position;
@@ -1581,10 +1566,8 @@ namespace AlreNix
         }
         public Carta CartaJugandoMayorValor()
         {
-            Carta cartaJugada = new Carta();
-            List<Carta> cartaTriunfo = new List<Carta>();
-            List<Carta> cartaNotTriunfo = new List<Carta>();
-            if ((from o in CartasEnJuego select o).Any(o => o.Palo == CartaPinta.Palo))
+            Carta cartaJugada;
+            if (CartasEnJuego.Any(o => o.Palo == CartaPinta.Palo))
             {
                 int maxValor = (from o in CartasEnJuego where o.Palo == CartaPinta.Palo select o.Valor).Max();
                 if (maxValor == 0)
@@ -1624,16 +1607,13 @@ namespace AlreNix
         }
         public Carta SeleccionarMejorCarta(Jugador jugador)
         {
-            Carta carta = new Carta();
-            Carta cartaGanadora = new Carta();
-            Carta cartaDeMayorValorJugada = new Carta();
-            Carta cartaIncio = new Carta();
+            Carta carta;
             if (CartasEnJuego.Count == 0)
             {
 
-                if ((from o in jugador.Cartas select o).All(o => o.Palo == CartaPinta.Palo))
+                if (jugador.Cartas.All(o => o.Palo == CartaPinta.Palo))
                 {
-                    int minvalor = (from o in jugador.Cartas select o).Min(o => o.ValorCompara);
+                    int minvalor = jugador.Cartas.Min(o => o.ValorCompara);
                     carta = (from o in jugador.Cartas where o.ValorCompara == minvalor select o).First();
                 }
                 else
@@ -1647,7 +1627,7 @@ namespace AlreNix
             }
             else
             {
-                float valorefectivo = (from o in jugador.Cartas select o).Max(o => o.ValorEfectivo(CartaPinta, CartaJugandoMayorValor(), CartaDeInicio));
+                float valorefectivo = jugador.Cartas.Max(o => o.ValorEfectivo(CartaPinta, CartaJugandoMayorValor(), CartaDeInicio));
                 carta = (from o in jugador.Cartas where o.ValorEfectivo(CartaPinta, CartaJugandoMayorValor(), CartaDeInicio) == valorefectivo select o).First();
 
             }
@@ -1662,7 +1642,6 @@ namespace AlreNix
 
         void catchMenuTouch(Microsoft.Xna.Framework.Input.Touch.GestureSample touch)
         {
-            var gestureType = touch.GestureType;
 
 
 
@@ -1684,7 +1663,6 @@ namespace AlreNix
                 {
                     if (InMenu)
                     {
-                        var ins2 = new Android.Graphics.Rect(RecMenuNuevaPartida.Left, RecMenuNuevaPartida.Top, RecMenuNuevaPartida.Right, RecMenuNuevaPartida.Bottom);
 
 
                         if (RecMenuNuevaPartida.Contains((int)location.Position.X, (int)location.Position.Y) && HaSeleccionadoCartaDeMano == false)
@@ -1932,8 +1910,6 @@ namespace AlreNix
             if (AvisoRoba)
             {
                 Rectangle rec1;
-                rec1 = new Rectangle();
-                Carta = new Carta();
                 if (Baraja.Count == 0)
                 {
                     Carta = CartaPinta;
@@ -1963,17 +1939,15 @@ namespace AlreNix
                             return;
                         }
                         Rectangle rec2;
-                        rec2 = new Rectangle();
 
 
 
                         rec2 = new Rectangle((int)CartaPinta.Position.X - CartaPinta.Width / 2, (int)CartaPinta.Position.Y - CartaPinta.Height / 2, CartaPinta.Width, CartaPinta.Height);
                         if (rec2.Contains((int)action.X, (int)action.Y))
                         {
-                            Carta carta = new Carta(); carta = Jugadores[0].Cartas.Where(o => o.Numero == 7 && o.Palo == CartaPinta.Palo).First();
+                            Carta carta = Jugadores[0].Cartas.Where(o => o.Numero == 7 && o.Palo == CartaPinta.Palo).First();
 
-                            Carta carta1 = new Carta();
-                            Carta carta2 = new Carta();
+                            Carta carta1;
 
 
 
@@ -2017,17 +1991,15 @@ namespace AlreNix
                             return;
                         }
                         Rectangle rec2;
-                        rec2 = new Rectangle();
 
 
 
                         rec2 = new Rectangle((int)CartaPinta.Position.X - CartaPinta.Width / 2, (int)CartaPinta.Position.Y - CartaPinta.Height / 2, CartaPinta.Width, CartaPinta.Height);
                         if (rec2.Contains((int)action.X, (int)action.Y))
                         {
-                            Carta carta = new Carta(); carta = Jugadores[0].Cartas.Where(o => o.Numero == 2 && o.Palo == CartaPinta.Palo).First();
+                            Carta carta = Jugadores[0].Cartas.Where(o => o.Numero == 2 && o.Palo == CartaPinta.Palo).First();
 
-                            Carta carta1 = new Carta();
-                            Carta carta2 = new Carta();
+                            Carta carta1;
 
 
 
@@ -2063,9 +2035,7 @@ namespace AlreNix
                 for (var i = 0; i < Jugadores[0].Cartas.Count; ++i)
                 {
                     Rectangle rect;
-                    rect = new Rectangle();
 
-                    Carta = new Carta();
                     Carta = Jugadores[0].Cartas[i];
 
                     rect = new Rectangle((int)Carta.Position.X - Carta.Width / 2, (int)Carta.Position.Y - Carta.Height / 2, Carta.Width, Carta.Height);
@@ -2364,7 +2334,6 @@ namespace AlreNix
 
             boolSeleccionarGanadorMano = true;
             NumMano++;
-            Carta = new Carta();
             if (CartasEnJuego.Any(o => o.Palo == CartaPinta.Palo))
             {
                 int maxValor = (from o in CartasEnJuego where o.Palo == CartaPinta.Palo select o.Valor).Max();

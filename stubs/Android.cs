@@ -227,11 +227,6 @@ namespace Android.Widget
     }
 }
 
-namespace Android.Graphics
-{
-    public readonly record struct Rect(int Left, int Top, int Right, int Bottom);
-}
-
 namespace Android.Database
 {
     public interface ICursor { }
