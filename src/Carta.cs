@@ -306,7 +306,7 @@ namespace AlreNix
 
 
                 // A random spin of 0.1 to 0.2 radians per frame.
-                float delta = (float)Game1.RandomBetween(0.1f, 0.2f);
+                float delta = Game1.RandomBetween(0.1f, 0.2f);
 
                 RotationAngle += delta;
                 float circle = MathHelper.Pi * 2;
@@ -322,7 +322,7 @@ namespace AlreNix
                 Math.Round(Position.Y, 0) != Math.Round(PositionToGanador.Y))
                 {
                     Position = Position + DirecctionRecojer * Speed;
-                    float delta = (float)Game1.RandomBetween(0.1f, 0.2f);
+                    float delta = Game1.RandomBetween(0.1f, 0.2f);
                     RotationAngle += delta;
                     float circle = MathHelper.Pi * 2;
                     RotationAngle %= circle;
@@ -341,8 +341,8 @@ namespace AlreNix
                     // On arrival the card is nudged 1 to 2 pixels down and right so stacked cards
                     // do not overlap exactly. Clearing Active then ends its updates.
                     Position = new Vector2(
-                                   (float)Game1.RandomBetween(Position.X + 1, Position.X + 2),
-                                   (float)Game1.RandomBetween(Position.Y + 1, Position.Y + 2));
+                                   Game1.RandomBetween(Position.X + 1, Position.X + 2),
+                                   Game1.RandomBetween(Position.Y + 1, Position.Y + 2));
 
                     Active = false;
                 }
@@ -354,7 +354,7 @@ namespace AlreNix
         {
             // Horizontal jitter from -1 to +2 pixels per call, leaving Y unchanged.
             Position = new Vector2(
-                           (float)Game1.RandomBetween(Position.X - 1, Position.X + 2),
+                           Game1.RandomBetween(Position.X - 1, Position.X + 2),
                            Position.Y);
         }
 

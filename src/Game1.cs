@@ -1920,7 +1920,7 @@ namespace AlreNix
                 }
                 rec1 = new Rectangle((int)Carta.Position.X - Carta.Width / 2, (int)Carta.Position.Y - Carta.Height / 2, Carta.Width, Carta.Height);
 
-                if (rec1.Contains((int)action.X, (int)action.Y))
+                if (rec1.Contains(action.X, action.Y))
                 {
 
                     AvisoRoba = false;
@@ -1943,7 +1943,7 @@ namespace AlreNix
 
 
                         rec2 = new Rectangle((int)CartaPinta.Position.X - CartaPinta.Width / 2, (int)CartaPinta.Position.Y - CartaPinta.Height / 2, CartaPinta.Width, CartaPinta.Height);
-                        if (rec2.Contains((int)action.X, (int)action.Y))
+                        if (rec2.Contains(action.X, action.Y))
                         {
                             Carta carta = Jugadores[0].Cartas.Where(o => o.Numero == 7 && o.Palo == CartaPinta.Palo).First();
 
@@ -1995,7 +1995,7 @@ namespace AlreNix
 
 
                         rec2 = new Rectangle((int)CartaPinta.Position.X - CartaPinta.Width / 2, (int)CartaPinta.Position.Y - CartaPinta.Height / 2, CartaPinta.Width, CartaPinta.Height);
-                        if (rec2.Contains((int)action.X, (int)action.Y))
+                        if (rec2.Contains(action.X, action.Y))
                         {
                             Carta carta = Jugadores[0].Cartas.Where(o => o.Numero == 2 && o.Palo == CartaPinta.Palo).First();
 
@@ -2043,7 +2043,7 @@ namespace AlreNix
 
 
 
-                    if (rect.Contains((int)action.X, (int)action.Y))
+                    if (rect.Contains(action.X, action.Y))
                     {
                         AvisoJuega = false;
                         if (Jugadores.Where(o => o.NumJugador == 1).First().HaJugadoRonda)
@@ -2437,7 +2437,7 @@ namespace AlreNix
         {
             Vector2 textSize = spriteFont.MeasureString(text) * 0.5f;
             Vector2 position = new Vector2();
-            position.X = (int)(rectangle.Left);
+            position.X = rectangle.Left;
             position.Y = (int)(rectangle.Center.Y - textSize.Y);
             spriteBatch.DrawString(spriteFont, text, position, color);
         }
