@@ -803,7 +803,7 @@ namespace AlreNix
             Vector2 positionzonarobar = new Vector2(235, 195);
             zonarobarAnimation.Initialize(zonarobar, positionzonarobar, 250, 250, 8, 70, Color.White, 1f, true);
         }
-        void UpdateButtonAniquilator(GameTime gameTime)
+        void UpdateZonarobarAnimation(GameTime gameTime)
         {
             zonarobarAnimation.Update(gameTime);
         }
