@@ -490,19 +490,19 @@ namespace AlreNix
                 spriteBatch.Draw(Mainmenu2, new Vector2(0, 0), Color.White);
                 if (!HayJugadorMano)
                 {
-                    if (numjugadores == 1)
+                    if (numRobots == 1)
                     {
                         CartaMasAlta1.Draw(spriteBatch);
                         CartaMasAlta2.Draw(spriteBatch);
 
                     }
-                    if (numjugadores == 2)
+                    if (numRobots == 2)
                     {
                         CartaMasAlta1.Draw(spriteBatch);
                         CartaMasAlta2.Draw(spriteBatch);
                         CartaMasAlta3.Draw(spriteBatch);
                     }
-                    if (numjugadores == 3)
+                    if (numRobots == 3)
                     {
                         CartaMasAlta1.Draw(spriteBatch);
                         CartaMasAlta2.Draw(spriteBatch);
@@ -641,7 +641,7 @@ namespace AlreNix
 
 
 
-                            if (numjugadores == 1) {
+                            if (numRobots == 1) {
                                 DrawStringCentered(font, STRTuResultado + " .." + Jugadores[0].Puntos.ToString(), RecJugador1, colorResultados, spriteBatch);
                                 DrawStringCentered(font, " Robot 1 ......"  + Jugadores[1].Puntos.ToString(), RecJugador2, colorResultados, spriteBatch);
 
@@ -657,7 +657,7 @@ namespace AlreNix
 
 
                             }
-                            if (numjugadores == 2)
+                            if (numRobots == 2)
                             {
                                 DrawStringCentered(font, STRTuResultado + " .." + Jugadores[0].Puntos.ToString(), RecJugador1, colorResultados, spriteBatch);
                                 DrawStringCentered(font, " Robot 2 ......" + Jugadores[1].Puntos.ToString(), RecJugador2, colorResultados, spriteBatch);
@@ -675,7 +675,7 @@ namespace AlreNix
 
 
                             }
-                            if (numjugadores == 3)
+                            if (numRobots == 3)
                             {
                                 DrawStringCentered(font, STRTuResultado + " .." + Jugadores[0].Puntos.ToString(), RecJugador1, colorResultados, spriteBatch);
                                 DrawStringCentered(font, " Robot 2 ......" + Jugadores[1].Puntos.ToString(), RecJugador2, colorResultados, spriteBatch);
@@ -834,7 +834,7 @@ namespace AlreNix
             if (ShowCartaMasAltaMano)
                 return;
 
-            if (numjugadores == 1)
+            if (numRobots == 1)
             {
                 if (CartasMasAltas[0].Volteada)
                 {
@@ -846,7 +846,7 @@ namespace AlreNix
                 }
 
             }
-            if (numjugadores == 2)
+            if (numRobots == 2)
             {
                 if (CartasMasAltas[0].Volteada)
                 {
@@ -861,7 +861,7 @@ namespace AlreNix
                     CartaMasAlta1.Voltear = true;
                 }
             }
-            if (numjugadores == 3)
+            if (numRobots == 3)
             {
 
                 if (CartasMasAltas[0].Volteada)
@@ -889,7 +889,7 @@ namespace AlreNix
                 
                  
                 
-                    if (numjugadores == 1)
+                    if (numRobots == 1)
                     {
                         if (CartasMasAltas[0].Jugador.NumJugador == 0)
                         {
@@ -902,7 +902,7 @@ namespace AlreNix
 
 
                     }
-                    if (numjugadores == 2)
+                    if (numRobots == 2)
                     {
                         if (CartasMasAltas[0].Jugador.NumJugador == 0)
                         {
@@ -919,7 +919,7 @@ namespace AlreNix
 
                         }
                     }
-                    if (numjugadores == 3)
+                    if (numRobots == 3)
                     {
 
                         if (CartasMasAltas[0].Jugador.NumJugador == 0)
@@ -989,7 +989,7 @@ namespace AlreNix
 
             }
 
-            if (numjugadores == 1)
+            if (numRobots == 1)
             {
                 if (Jugadores[0].Cartas.Count == 3)
                 {
@@ -1020,7 +1020,7 @@ namespace AlreNix
 
                 }
             }
-            if (numjugadores == 2)
+            if (numRobots == 2)
             {
                 if (Jugadores[0].Cartas.Count == 3)
                 {
@@ -1070,7 +1070,7 @@ namespace AlreNix
                 }
             }
 
-            if (numjugadores == 3)
+            if (numRobots == 3)
             {
                 if (Jugadores[0].Cartas.Count == 3)
                 {
@@ -1227,7 +1227,7 @@ namespace AlreNix
             if (NumJugador == 2)
             {
 
-                if (numjugadores == 1)
+                if (numRobots == 1)
                 {
                     Carta.rotation = 0;
                     position = new Vector2((310 - c3 * 70), 350);
@@ -1341,7 +1341,7 @@ namespace AlreNix
                         }
                     }
                 }
-                if (numjugadores == 1)
+                if (numRobots == 1)
                 {
                     if (Jugadores[0].HaJugadoRonda)
                     {
@@ -1354,7 +1354,7 @@ namespace AlreNix
                         AvisoJuega = true;
                     }
                 }
-                if (numjugadores == 2)
+                if (numRobots == 2)
                 {
                     if (Jugadores[0].HaJugadoRonda)
                     {
@@ -1371,7 +1371,7 @@ namespace AlreNix
                         AvisoJuega = true;
                     }
                 }
-                if (numjugadores == 3)
+                if (numRobots == 3)
                 {
                     if (Jugadores[0].HaJugadoRonda)
                     {
@@ -1426,7 +1426,7 @@ namespace AlreNix
                 }
 
             }
-            if (numjugadores == 1)
+            if (numRobots == 1)
             {
                 if (NumJugador == 3)
                 {
@@ -1455,7 +1455,7 @@ namespace AlreNix
 
                 }
             }
-            if (numjugadores == 2)
+            if (numRobots == 2)
             {
                 if (NumJugador == 2)
                 {
@@ -1500,7 +1500,7 @@ namespace AlreNix
 
             }
 
-            if (numjugadores == 3)
+            if (numRobots == 3)
             {
                 if (NumJugador == 2)
                 {
@@ -1758,7 +1758,7 @@ namespace AlreNix
 
                         if (RecNum2.Contains((int)location.Position.X, (int)location.Position.Y) && HaSeleccionadoCartaDeMano == false)
                         {
-                            numjugadores = 1;
+                            numRobots = 1;
                             Inicia();
                             menuprincipal = false;
                             InReglas = false;
@@ -1769,7 +1769,7 @@ namespace AlreNix
                         }
                         if (RecNum3.Contains((int)location.Position.X, (int)location.Position.Y) && HaSeleccionadoCartaDeMano == false)
                         {
-                            numjugadores = 2;
+                            numRobots = 2;
                             Inicia();
                             menuprincipal = false;
 
@@ -1781,7 +1781,7 @@ namespace AlreNix
                         }
                         if (RecNum4.Contains((int)location.Position.X, (int)location.Position.Y) && HaSeleccionadoCartaDeMano == false)
                         {
-                            numjugadores = 3;
+                            numRobots = 3;
                             Inicia();
                             menuprincipal = false;
 
@@ -2104,7 +2104,7 @@ namespace AlreNix
             Manos.Clear();
             updateRepartir = true;
 
-            if (numjugadores == 1)
+            if (numRobots == 1)
             {
                 Jugadores.Add(new Jugador()
                 {
@@ -2122,7 +2122,7 @@ namespace AlreNix
                 });
 
             }
-            if (numjugadores == 2)
+            if (numRobots == 2)
             {
                 Jugadores.Add(new Jugador()
                 {
@@ -2147,7 +2147,7 @@ namespace AlreNix
                 });
 
             }
-            if (numjugadores == 3)
+            if (numRobots == 3)
             {
                 Jugadores.Add(new Jugador()
                 {
@@ -2182,7 +2182,7 @@ namespace AlreNix
 
 
             Baraja.Add(new Carta(false, 11, 10, 1, Palo.Oros, true, positionCartas, Content, "ASOROS", "reverso"));
-            if (numjugadores != 2)
+            if (numRobots != 2)
                 Baraja.Add(new Carta(false, 0, 1, 2, Palo.Oros, true, positionCartas, Content, "2OROS", "reverso"));
             Baraja.Add(new Carta(false, 10, 9, 3, Palo.Oros, true, positionCartas, Content, "3OROS", "reverso"));
             Baraja.Add(new Carta(false, 0, 2, 4, Palo.Oros, true, positionCartas, Content, "4OROS", "reverso"));
@@ -2194,7 +2194,7 @@ namespace AlreNix
             Baraja.Add(new Carta(false, 4, 8, 10, Palo.Oros, true, positionCartas, Content, "ROROS", "reverso"));
 
             Baraja.Add(new Carta(false, 11, 10, 1, Palo.Copas, true, positionCartas, Content, "ASCOPAS", "reverso"));
-            if (numjugadores != 2)
+            if (numRobots != 2)
                 Baraja.Add(new Carta(false, 0, 1, 2, Palo.Copas, true, positionCartas, Content, "2COPAS", "reverso"));
             Baraja.Add(new Carta(false, 10, 9, 3, Palo.Copas, true, positionCartas, Content, "3COPAS", "reverso"));
             Baraja.Add(new Carta(false, 0, 2, 4, Palo.Copas, true, positionCartas, Content, "4COPAS", "reverso"));
@@ -2207,7 +2207,7 @@ namespace AlreNix
 
         
             Baraja.Add(new Carta(false, 11, 10, 1, Palo.Espadas, true, positionCartas, Content, "ASESPADAS", "reverso"));
-            if (numjugadores != 2)
+            if (numRobots != 2)
                 Baraja.Add(new Carta(false, 0, 1, 2, Palo.Espadas, true, positionCartas, Content, "2ESPADAS", "reverso"));
             Baraja.Add(new Carta(false, 10, 9, 3, Palo.Espadas, true, positionCartas, Content, "3ESPADAS", "reverso"));
             Baraja.Add(new Carta(false, 0, 2, 4, Palo.Espadas, true,positionCartas, Content, "4ESPADAS", "reverso"));
@@ -2220,7 +2220,7 @@ namespace AlreNix
 
            
             Baraja.Add(new Carta(false, 11, 10, 1, Palo.Bastos,true, positionCartas, Content, "ASBASTOS", "reverso"));
-            if (numjugadores != 2)
+            if (numRobots != 2)
                 Baraja.Add(new Carta(false, 0, 1, 2, Palo.Bastos, true, positionCartas, Content, "2BASTOS", "reverso"));
             Baraja.Add(new Carta(false, 10, 9, 3, Palo.Bastos,true, positionCartas, Content, "3BASTOS", "reverso"));
             Baraja.Add(new Carta(false, 0, 2, 4, Palo.Bastos, true, positionCartas, Content, "4BASTOS", "reverso"));
@@ -2242,7 +2242,7 @@ namespace AlreNix
                 Baraja[h].Jugador = new Jugador();
             }
 
-            if (numjugadores == 1)
+            if (numRobots == 1)
             {
                 CartaMasAlta1 = Baraja[4];
                 CartaMasAlta1.Position = new Vector2(160, 400);
@@ -2255,7 +2255,7 @@ namespace AlreNix
                 CartasMasAltas.Add(CartaMasAlta1);
                 CartasMasAltas.Add(CartaMasAlta2);
             }
-            if (numjugadores == 2)
+            if (numRobots == 2)
             {
                 CartaMasAlta1 = Baraja[4];
                 CartaMasAlta1.Position = new Vector2(80, 400);
@@ -2274,7 +2274,7 @@ namespace AlreNix
                 CartasMasAltas.Add(CartaMasAlta3);
 
             }
-            if (numjugadores == 3)
+            if (numRobots == 3)
             {
                 CartaMasAlta1 = Baraja[4];
                 CartaMasAlta1.Position = new Vector2(80, 400);
@@ -2396,18 +2396,18 @@ namespace AlreNix
         public Jugador JugadorMano()
         {
             Jugador jugador = Jugadores.Where(o => o.EsMano == true).First();
-            if (numjugadores == 1)
+            if (numRobots == 1)
             {
                 if (jugador.NumJugador == 1) { return Jugadores[0]; }
                 if (jugador.NumJugador == 3) { return Jugadores[1]; }
             }
-            if (numjugadores == 2)
+            if (numRobots == 2)
             {
                 if (jugador.NumJugador == 1) { return Jugadores[0]; }
                 if (jugador.NumJugador == 2) { return Jugadores[1]; }
                 if (jugador.NumJugador == 3) { return Jugadores[2]; }
             }
-            if (numjugadores == 3)
+            if (numRobots == 3)
             {
                 if (jugador.NumJugador == 1) { return Jugadores[0]; }
                 if (jugador.NumJugador == 2) { return Jugadores[1]; }
@@ -2571,7 +2571,7 @@ namespace AlreNix
         }
         bool InMenu = true;
         bool menuprincipal = true;
-        int numjugadores = 3;
+        int numRobots = 3;
 
 
 
