@@ -313,8 +313,7 @@ namespace AlreNix
             {
                 UnlockAchievement(resources.GetString(Resource.String.Archivement8));
             }
-            // There is no upper bound here, so every submission from 200 upward unlocks the last
-            // milestone again.
+            // Every submission from 200 upward unlocks the last milestone again.
             if (TotalScore >= 200)
             {
                 UnlockAchievement(resources.GetString(Resource.String.Archivement9));
